@@ -7,16 +7,11 @@ using System.Windows;
 using Microsoft.Practices.Composite.Events;
 using Microsoft.Practices.Composite.Presentation.Regions;
 using Microsoft.Practices.Unity;
-using FendeVel.Framework.Events;
 using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Services.Job;
-using FendeVel.Unity.Common.Services.Serialization;
 using FendeVel.Unity.Common.Views;
 using FendeVel.Unity.Common.Views.PortletsContainerView;
-using FendeVel.Unity.Jobs.Services.Serialization;
-using UnitySchema.Models;
-using S = UnitySchema.Serialization;
 using RS = FendeVel.Unity.Jobs.Properties.Resources;
 
 namespace FendeVel.Unity.Jobs.Services.Run {

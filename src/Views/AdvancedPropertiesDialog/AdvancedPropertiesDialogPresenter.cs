@@ -10,11 +10,9 @@ using System.Windows;
 
 
 
-using FendeVel.Framework.Undo;
 
 
 
-using FendeVel.Framework.Commands;
 
 
 

@@ -65,7 +65,6 @@
 
   using FendeVel.Unity.Common.Controls;
 
-  using FendeVel.Unity.Common.UserController;
 
   using FendeVel.Unity.Common.Miscellaneous;
 

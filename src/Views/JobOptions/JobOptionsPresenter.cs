@@ -14,8 +14,6 @@ using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Services.Job;
 
 using FendeVel.Unity.Common.Views.Options;
-using FendeVel.Unity.Common.Views.StatementEditor;
-using FendeVel.Unity.Common.Views.ConfigurableValue;
 
 using FendeVel.Unity.DotNetCurVer;
 

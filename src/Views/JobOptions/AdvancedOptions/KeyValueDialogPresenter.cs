@@ -4,7 +4,6 @@
  */
 #region Using directives
 
-using FendeVel.Unity.Common.Views.AbstractDialog;
 using FendeVel.Unity.Common.Views.Message;
 using Microsoft.Practices.Unity;
 using FendeVel.Unity.Jobs.Properties;

@@ -9,7 +9,6 @@ namespace FendeVel.Unity.Jobs.Views.JobOptions.NewJobOptions
 {
     using System.Windows;
     using Microsoft.Practices.Unity;
-    using FendeVel.Unity.Common.Options;
     using FendeVel.Unity.Common.Views.Options;
 
     public class NewJobOptionsPresenter 
