@@ -18,7 +18,7 @@ class Program
         {
             new JobsModule(container).Initialize();
         }
-        catch (FileNotFoundException e) when (e.FileName != null && e.FileName.StartsWith("Presentation"))
+        catch (Exception e) when (e is FileNotFoundException || e is TypeLoadException)
         {
             Console.WriteLine("WPF is not available here, so the module's views were not registered.");
         }

@@ -37,6 +37,7 @@ namespace FendeVel.Unity.Common
                 .RegisterType<IManagementServersService, ManagementServersService>()
                 .RegisterType<IDMSJobEntity, DMSJobEntity>()
                 .RegisterType<IRunService, RunService>()
+                .RegisterType<IJobIconService, JobIconService>()
                 .RegisterType<IHelpPresenter, HelpPresenter>()
                 .RegisterType<IMessagePromptPresenter, MessagePromptPresenter>()
                 .RegisterType<IPropertiesView, PropertiesView>()

@@ -89,7 +89,7 @@ namespace FendeVel.Unity.EngineWrapper
 
     /// <summary>
     /// A job's saved run states are the files "METADATAID_*.state" of the status folder; the cursor
-    /// gives (name, path) rows, oldest first.
+    /// gives (path, name) rows, oldest first.
     /// </summary>
     public class WorkFlowEngine : IWorkFlowEngine
     {
@@ -99,7 +99,7 @@ namespace FendeVel.Unity.EngineWrapper
             if (!Directory.Exists(folder)) return;
             cursor = new ListCursor(Directory.GetFiles(folder, metadataId + "_*.state")
                 .OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => new[] { Path.GetFileNameWithoutExtension(f), f }).ToList());
+                .Select(f => new[] { f, Path.GetFileNameWithoutExtension(f) }).ToList());
         }
 
         public bool DeleteJobState(string metadataId, string stateFile, out string message)
@@ -187,6 +187,10 @@ namespace FendeVel.Unity.Common.Services.Job
     }
 
     public interface IJobIconService
+    {
+    }
+
+    public class JobIconService : IJobIconService
     {
     }
 
@@ -410,7 +414,7 @@ namespace FendeVel.Unity.Common.Services
                 error = "The server has no status for " + history.Name;
                 return null;
             }
-            return new StreamReader(file);
+            return new StreamReader(new MemoryStream(File.ReadAllBytes(file)));
         }
 
         public bool GetStateInformation(IDMSRunHistory history, string fileName, out string error)

@@ -41,19 +41,17 @@ namespace FendeVel.Framework.Views.AbstractDialog
 
     public class DialogButton
     {
-        private object visibility = System.Windows.Visibility.Visible;
+        private object visibility;
 
         public System.Windows.Visibility Visibility
         {
-            get { return (System.Windows.Visibility)visibility; }
+            get { return visibility == null ? System.Windows.Visibility.Visible : (System.Windows.Visibility)visibility; }
             set { visibility = value; }
         }
     }
 
     public abstract class AbstractDialogPresenter : NotifyPropertyChangedBase
     {
-        private object owner;
-
         protected AbstractDialogPresenter(IUnityContainer container)
         {
             Container = container;
@@ -79,11 +77,8 @@ namespace FendeVel.Framework.Views.AbstractDialog
         public bool? DialogResult { get; private set; }
         public bool IsOpen { get; private set; }
 
-        public System.Windows.Window Owner
-        {
-            get { return (System.Windows.Window)owner; }
-            set { owner = value; }
-        }
+        /// <summary>The owning window (a WPF Window), kept as object so the class loads without WPF.</summary>
+        public object Owner { get; set; }
 
         public virtual bool Show()
         {

@@ -8,7 +8,7 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesDialog
 {
     public interface IAdvancedPropertiesDialogPresenter
     {
-        System.Windows.Window Owner { get; set; }
+        object Owner { get; set; }
         string Title { get; set; }
         double Width { get; set; }
         double Height { get; set; }

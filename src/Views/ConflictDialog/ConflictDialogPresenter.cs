@@ -31,7 +31,7 @@ namespace FendeVel.Unity.Jobs.Views.ConflictDialog
 
     public interface IConflictDialogPresenter
     {
-        System.Windows.Window Owner { get; set; }
+        object Owner { get; set; }
         ObservableCollection<string> FieldNames { get; }
         ObservableCollection<string> AvailableFields { get; }
         IList<IFieldResolution> Resolutions { get; }

@@ -76,7 +76,7 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 
 			 n = new NodeInfo("2_OS_Node1", "DataFlow", "Data Flow", null, null, "1_Node4_Outer_Step", 1000);
 			 _runList.Add(n);
-			 _nodesDict.Add("OS_Node1", n);
+			 _nodesDict.Add("2_OS_Node1", n);
 			 n = new NodeInfo("2_OS_Node2", "DataFlow", "Data Flow", null, null, "1_Node4_Outer_Step", 1201);
 			 _runList.Add(n);
 			 _nodesDict.Add("2_OS_Node2", n);
