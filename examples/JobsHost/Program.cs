@@ -36,7 +36,7 @@ class Program
             FendeVel.Unity.Common.Properties.Settings.Default.ManagementServerFolder = Path.GetDirectoryName(historyFile);
             var history = new DMSRunHistory(Path.GetFileNameWithoutExtension(historyFile));
             IDMSJobEntity status = container.Resolve<IDMSJobViewService>().ViewJob(history);
-            Console.WriteLine("{0}: {1} ({2}), state {3}", status.Name, status.Type, history.RunState, status.Path);
+            Console.WriteLine("{0}: {1} ({2}), path {3}", status.Name, status.Type, history.RunState, status.Path);
             Console.WriteLine(status.Content);
         }
         return 0;
