@@ -5,6 +5,7 @@
  * in their own method, after everything else is in place.
  */
 using FendeVel.Unity.Common.Services;
+using FendeVel.Unity.Common.Views.InputsOutputs;
 using FendeVel.Unity.Jobs.Editor;
 using FendeVel.Unity.Jobs.Editor.ForkLoop.ForkLoopProperties;
 using FendeVel.Unity.Jobs.Editor.Profile;
@@ -64,6 +65,8 @@ namespace FendeVel.Unity.Jobs
                 .RegisterType<ISourceBindingPagePresenter, SourceBindingPagePresenter>()
                 .RegisterType<IColumnMappingsPagePresenter, ColumnMappingsPagePresenter>()
                 .RegisterType<IColumnMappingsPresenter, ColumnMappingsPresenter>()
+                .RegisterType<ISourceBindingTableWizardPresenter, SourceBindingTableWizardPresenter>()
+                .RegisterType<IInputsPresenter, InputsPresenter>()
                 .RegisterType<IBreakpointsPresenter, BreakpointsPresenter>()
                 .RegisterType<IBreakpointPM, BreakpointPM>()
                 .RegisterType<IDetailsStatusPortletPresenter, DetailsStatusPortletPresenter>()

@@ -320,8 +320,20 @@ namespace FendeVel.Unity.Common.Commands
         public string Text { get; private set; }
         public string ToolTip { get; private set; }
         public System.Windows.Media.ImageSource Icon { get { return (System.Windows.Media.ImageSource)icon; } }
-        public bool IsEnabled { get; set; }
         public event EventHandler CanExecuteChanged;
+        private bool isEnabled;
+
+        public bool IsEnabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value) return;
+                isEnabled = value;
+                CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
         public bool CanExecute(object parameter) { return IsEnabled; }
         public void Execute(object parameter) { if (IsEnabled) action(); }
     }

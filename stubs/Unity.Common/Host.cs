@@ -6,7 +6,10 @@ using FendeVel.Unity.Common.Services;
 using FendeVel.Unity.Common.Services.Job;
 using FendeVel.Unity.Common.Undo;
 using FendeVel.Unity.Common.Views.BasicProperties;
+using FendeVel.Unity.Common.Views.InputsOutputs;
+using FendeVel.Unity.Common.Views.JobLogView;
 using FendeVel.Unity.Common.Views.Message;
+using FendeVel.Unity.Common.Views.ProgressIndicatorView;
 using FendeVel.Unity.Common.Views.ViewStack;
 using FendeVel.Unity.WorkFlowModel.Services;
 using Microsoft.Practices.Composite.Events;
@@ -41,7 +44,12 @@ namespace FendeVel.Unity.Common
                 .RegisterType<IHelpPresenter, HelpPresenter>()
                 .RegisterType<IMessagePromptPresenter, MessagePromptPresenter>()
                 .RegisterType<IPropertiesView, PropertiesView>()
-                .RegisterType<IWorkFlowService, WorkFlowService>();
+                .RegisterType<IWorkFlowService, WorkFlowService>()
+                .RegisterType<INodeParameterPM, NodeParameterPM>()
+                .RegisterType<ITableNodeParameterPM, TableNodeParameterPM>()
+                .RegisterType<ISourceBindingPresenter, SourceBindingPresenter>()
+                .RegisterType<IProgressIndicatorPresenter, ProgressIndicatorPresenter>()
+                .RegisterType<ILogDialogPresenter, LogDialogPresenter>();
         }
     }
 }

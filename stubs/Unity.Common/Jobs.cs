@@ -224,9 +224,16 @@ namespace FendeVel.Unity.Common.Services.Job
         bool LoadState(IRepositoryEntity stateFile, out string message);
     }
 
-    /// <summary>A run of a job; LoadState reads a state file of "key=value" lines.</summary>
+    /// <summary>
+    /// A run of a job; LoadState reads a state file of "key=value" lines, and the run status
+    /// manager then holds the run under that file until the run is disposed.
+    /// </summary>
     public class RunService : IRunService
     {
+        private readonly RunStatusManagerService manager;
+
+        public RunService(IRunStatusManagerService manager) { this.manager = manager as RunStatusManagerService; }
+
         public string Path { get; set; }
         public RunState State { get; set; }
         public string StateFileLocation { get; set; }
@@ -266,11 +273,17 @@ namespace FendeVel.Unity.Common.Services.Job
                 StartTime = values.TryGetValue("Start", out v) ? DateTime.Parse(v) : (DateTime?)null,
                 EndTime = values.TryGetValue("End", out v) ? DateTime.Parse(v) : (DateTime?)null
             };
+            StateFileLocation = stateFile.Path.ToString();
+            manager?.Hold(this);
             message = null;
             return true;
         }
 
-        public void Dispose() { IsDisposed = true; }
+        public void Dispose()
+        {
+            IsDisposed = true;
+            manager?.Release(this);
+        }
     }
 
     public delegate void RunStatusManagerEventHandler(IRunStatusManagerService sender, RunStatusManagerEventArgs e);
@@ -300,6 +313,11 @@ namespace FendeVel.Unity.Common.Services.Job
             services.Remove(service);
             Raise(service, RunStatusChanges.RUN_SERVICE_REMOVED);
         }
+
+        /// <summary>Holds a run loaded from a state file; a live run comes with Add.</summary>
+        internal void Hold(IRunService service) { if (!services.Contains(service)) services.Add(service); }
+
+        internal void Release(IRunService service) { services.Remove(service); }
 
         public void Raise(IRunService service, string change)
         {

@@ -88,7 +88,11 @@ namespace FendeVel.Framework.Views.AbstractDialog
 
         public void ExecuteOKCommand() { ExecuteOK(); }
 
+        public void ExecuteCancelCommand() { ExecuteCancel(); }
+
         protected virtual void ExecuteOK() { Close(true); }
+
+        protected virtual void ExecuteCancel() { Close(false); }
 
         protected void Close(bool result)
         {
@@ -227,6 +231,119 @@ namespace FendeVel.Unity.Common.Views.InputsOutputs
         object SourceVariable { get; }
     }
 
+    /// <summary>A row of the inputs grid: what the grid shows of one parameter.</summary>
+    public class NodeParameterPM : NotifyPropertyChangedBase, INodeParameterPM
+    {
+        private readonly FendeVel.Unity.Common.Services.IMessageBoxService messages;
+
+        public NodeParameterPM(INodeParameter parameter, FendeVel.Unity.Common.Services.IMessageBoxService messages)
+        {
+            Parameter = parameter;
+            this.messages = messages;
+            NullMacros = new List<string>();
+            RunTimeValues = new List<string>();
+            parameter.NodeParameterChange += (s, e) =>
+            {
+                OnPropertyChanged("DefaultValue");
+                OnPropertyChanged("SourceBinding");
+            };
+        }
+
+        public INodeParameter Parameter { get; private set; }
+        public string Name { get { return Parameter.Name; } }
+        public INode Owner { get { return Parameter.Owner; } }
+        public string Description { get { return Parameter.Description; } }
+        public IList<string> NullMacros { get; private set; }
+        public string NullMacro { get { return Parameter.NullMacro; } }
+        public IList<string> RunTimeValues { get; set; }
+        public string RunTimeValue { get { return string.Join("; ", RunTimeValues); } }
+        public virtual string SourceBinding { get { return null; } }
+
+        public bool IsPassword
+        {
+            get { var text = Parameter as IStringNodeParameter; return text != null && text.IsPassword; }
+        }
+
+        /// <summary>A text parameter's value (masked for a password), else its values joined.</summary>
+        public string DefaultValue
+        {
+            get
+            {
+                var text = Parameter as IStringNodeParameter;
+                if (text == null) return string.Join("; ", Parameter.Values);
+                return IsPassword ? new string('*', (text.DefaultValue ?? "").Length) : text.DefaultValue;
+            }
+        }
+
+        public void DisplayRunTimeValue() { messages.Show(RunTimeValue, Name); }
+    }
+
+    public class TableNodeParameterPM : NodeParameterPM, ITableNodeParameterPM
+    {
+        public TableNodeParameterPM(INodeParameter parameter, FendeVel.Unity.Common.Services.IMessageBoxService messages)
+            : base(parameter, messages) { }
+
+        /// <summary>The source the table is filled from: a variable's name, or "node.parameter".</summary>
+        public override string SourceBinding
+        {
+            get
+            {
+                var table = (ITableNodeParameter)Parameter;
+                if (table.SourceVariable != null) return table.SourceVariable.Name;
+                return table.SourceParameter == null ? null : table.SourceParameter.Owner.Name + "." + table.SourceParameter.Name;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Offers the table sources of the job for an input table: the table outputs of the job's other
+    /// nodes and the job's table variables. Select makes one the chosen source.
+    /// </summary>
+    public class SourceBindingPresenter : ISourceBindingPresenter
+    {
+        private readonly IUnityContainer container;
+
+        public SourceBindingPresenter(IUnityContainer container) { this.container = container; }
+
+        public event DefaultActionEventHandler DefaultAction;
+        public event SelectionEventHandler SelectionChanged;
+        public object View { get { return null; } }
+        public IJobService JobService { get; set; }
+        public INodeParameterPM InputParameter { get; set; }
+        public object SourceParameter { get; private set; }
+        public object SourceVariable { get; private set; }
+        public int NodeCount { get { return JobService.GetAllNodes().Count(); } }
+
+        public IList<object> Sources
+        {
+            get
+            {
+                var sources = new List<object>();
+                foreach (INode node in JobService.GetAllNodes().Where(n => n != InputParameter.Owner))
+                    foreach (ITableNodeParameter output in node.OutputParameters.OfType<ITableNodeParameter>())
+                        sources.Add(container.Resolve<ITableNodeParameterPM>(new ParameterOverride("parameter", output)));
+                sources.AddRange(JobService.WorkFlowContainer.TableVariables);
+                return sources;
+            }
+        }
+
+        public void Select(object source)
+        {
+            SourceParameter = source as ITableNodeParameterPM;
+            SourceVariable = source as ITableJobVariable;
+            SelectionChanged?.Invoke(this, new SelectionEventArgs(new List<object> { source }));
+        }
+
+        /// <summary>A double-click on a source: it is chosen and taken at once.</summary>
+        public void Open(object source)
+        {
+            Select(source);
+            DefaultAction?.Invoke(this, new DefaultActionEventArgs(source));
+        }
+
+        public void Dispose() { }
+    }
+
     public class DefaultValueShowEditorArgs : EventArgs
     {
         public DefaultValueShowEditorArgs(object source) { Source = source; }
@@ -266,6 +383,28 @@ namespace FendeVel.Unity.Common.Views.ProgressIndicatorView
         System.Windows.Visibility CancelButtonVisibility { get; set; }
         System.Windows.Visibility Visibility { get; set; }
     }
+
+    /// <summary>Plain stand-in for the studio's progress bar: it keeps what it is told to show.</summary>
+    public class ProgressIndicatorPresenter : IProgressIndicatorPresenter
+    {
+        private object cancelButtonVisibility, visibility;
+
+        public object View { get { return null; } }
+        public bool IsIndeterminate { get; set; }
+        public string Title { get; set; }
+
+        public System.Windows.Visibility CancelButtonVisibility
+        {
+            get { return (System.Windows.Visibility)(cancelButtonVisibility ?? System.Windows.Visibility.Visible); }
+            set { cancelButtonVisibility = value; }
+        }
+
+        public System.Windows.Visibility Visibility
+        {
+            get { return (System.Windows.Visibility)(visibility ?? System.Windows.Visibility.Visible); }
+            set { visibility = value; }
+        }
+    }
 }
 
 namespace FendeVel.Unity.Common.Views.JobLogView
@@ -274,6 +413,14 @@ namespace FendeVel.Unity.Common.Views.JobLogView
     {
         IRunService RunService { get; set; }
         void Show();
+    }
+
+    /// <summary>Plain stand-in for the studio's job log window: remembers the runs it was shown.</summary>
+    public class LogDialogPresenter : ILogDialogPresenter
+    {
+        public static readonly List<IRunService> Shown = new List<IRunService>();
+        public IRunService RunService { get; set; }
+        public void Show() { Shown.Add(RunService); }
     }
 }
 

@@ -55,6 +55,8 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
     public interface INodeParameter
     {
         string Name { get; }
+        string Description { get; set; }
+        string NullMacro { get; set; }
         INode Owner { get; set; }
         IList<string> Values { get; set; }
         event NodeParameterChangeHandler NodeParameterChange;
@@ -64,6 +66,7 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
     {
         string DefaultValue { get; set; }
         bool IsResource { get; set; }
+        bool IsPassword { get; set; }
     }
 
     public interface ITableNodeParameter : INodeParameter
@@ -74,11 +77,21 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         void DeleteRow(int row);
         string GetDefaultValue(string column, int row);
         void SetDefaultValue(string column, int row, string value);
+        ITableNodeParameter SourceParameter { get; }
+        ITableJobVariable SourceVariable { get; }
+        IDictionary<string, string> ColumnMappings { get; }
+        void SetSourceBinding(ITableNodeParameter parameter, ITableJobVariable variable, IDictionary<string, string> mappings);
     }
 
     public interface ITableJobVariable
     {
         string Name { get; }
+    }
+
+    public class TableJobVariable : ITableJobVariable
+    {
+        public TableJobVariable(string name) { Name = name; }
+        public string Name { get; private set; }
     }
 
     /// <summary>Common part of parameters: the values list and the change notice.</summary>
@@ -88,6 +101,8 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
 
         protected List<string> ValueList;
         public string Name { get; private set; }
+        public string Description { get; set; }
+        public string NullMacro { get; set; }
         public INode Owner { get; set; }
         public event NodeParameterChangeHandler NodeParameterChange;
 
@@ -114,6 +129,7 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         public NodeStringParameter(string name, string value) : base(name) { ValueList.Add(value); }
 
         public bool IsResource { get; set; }
+        public bool IsPassword { get; set; }
 
         public string DefaultValue
         {
@@ -127,17 +143,33 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
 
         public override NodeParameter Clone()
         {
-            return new NodeStringParameter(Name, DefaultValue) { IsResource = IsResource };
+            return new NodeStringParameter(Name, DefaultValue) { IsResource = IsResource, IsPassword = IsPassword, Description = Description, NullMacro = NullMacro };
         }
     }
 
     /// <summary>A table held row by row in Values, cells joined by tabs.</summary>
     public class TableNodeParameter : NodeParameter, ITableNodeParameter
     {
-        public TableNodeParameter(string name, params string[] columns) : base(name) { Columns = columns.ToList(); }
+        public TableNodeParameter(string name, params string[] columns) : base(name)
+        {
+            Columns = columns.ToList();
+            ColumnMappings = new Dictionary<string, string>();
+        }
 
         public IList<string> Columns { get; private set; }
         public int RowCount { get { return ValueList.Count; } }
+        public ITableNodeParameter SourceParameter { get; private set; }
+        public ITableJobVariable SourceVariable { get; private set; }
+        public IDictionary<string, string> ColumnMappings { get; private set; }
+
+        /// <summary>Fills the table from another node's table, or from a table variable, column by column.</summary>
+        public void SetSourceBinding(ITableNodeParameter parameter, ITableJobVariable variable, IDictionary<string, string> mappings)
+        {
+            SourceParameter = parameter;
+            SourceVariable = variable;
+            ColumnMappings = new Dictionary<string, string>(mappings ?? new Dictionary<string, string>());
+            OnChanged();
+        }
 
         public void AddRow(params string[] cells)
         {
@@ -166,7 +198,12 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
 
         public override NodeParameter Clone()
         {
-            return new TableNodeParameter(Name, Columns.ToArray()) { ValueList = new List<string>(ValueList) };
+            return new TableNodeParameter(Name, Columns.ToArray())
+            {
+                ValueList = new List<string>(ValueList), Description = Description, NullMacro = NullMacro,
+                SourceParameter = SourceParameter, SourceVariable = SourceVariable,
+                ColumnMappings = new Dictionary<string, string>(ColumnMappings)
+            };
         }
     }
 
@@ -178,6 +215,7 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         IFlowContainer FlowContainer { get; }
         IList<INode> Successors { get; }
         IList<INodeParameter> InputParameters { get; }
+        IList<INodeParameter> OutputParameters { get; }
         bool IsSequenceNumberEditable { get; }
         bool CanCreateParameterMappings { get; }
         INodeParameter GetInputParameter(string name);
@@ -214,6 +252,7 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         string Path { get; set; }
         string RepositoryName { get; set; }
         IList<INode> Nodes { get; }
+        IList<ITableJobVariable> TableVariables { get; }
         INode FindNode(string id);
         IFlowContainer Copy();
         string GetAsXML();
@@ -231,7 +270,8 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
 
     public class Node : INode
     {
-        private readonly List<INodeParameter> parameters = new List<INodeParameter>();
+        private List<INodeParameter> parameters = new List<INodeParameter>();
+        private List<INodeParameter> outputs = new List<INodeParameter>();
         internal FlowContainer Container;
 
         public Node(string id, string name, string nodeType)
@@ -249,6 +289,7 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         public bool CanCreateParameterMappings { get; set; }
         public IFlowContainer FlowContainer { get { return Container; } }
         public IList<INodeParameter> InputParameters { get { return parameters.AsReadOnly(); } }
+        public IList<INodeParameter> OutputParameters { get { return outputs.AsReadOnly(); } }
         public event EventHandler<WFEventArgs> Changed;
 
         public IList<INode> Successors
@@ -260,6 +301,12 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         {
             parameter.Owner = this;
             parameters.Add(parameter);
+        }
+
+        public void AddOutputParameter(INodeParameter parameter)
+        {
+            parameter.Owner = this;
+            outputs.Add(parameter);
         }
 
         public INodeParameter GetInputParameter(string name)
@@ -292,8 +339,10 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         internal virtual Node CloneNode()
         {
             var copy = (Node)MemberwiseClone();
-            copy.parameters.Clear();
+            copy.parameters = new List<INodeParameter>();
+            copy.outputs = new List<INodeParameter>();
             foreach (NodeParameter p in parameters) copy.AddInputParameter(p.Clone());
+            foreach (NodeParameter p in outputs) copy.AddOutputParameter(p.Clone());
             copy.Changed = null;
             return copy;
         }
@@ -383,6 +432,7 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         public string RepositoryName { get; set; }
         public bool IsDisposed { get; private set; }
         public IList<INode> Nodes { get { return nodes.AsReadOnly(); } }
+        public IList<ITableJobVariable> TableVariables { get; } = new List<ITableJobVariable>();
 
         public T Add<T>(T node) where T : Node
         {

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
+using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Services;
+using FendeVel.Unity.Common.Services.Job;
 using FendeVel.Unity.Common.Undo;
 using FendeVel.Unity.Common.Views.InputsOutputs;
+using FendeVel.Unity.Jobs.Views.AdvancedPropertiesDialog;
 using FendeVel.Unity.Jobs.Views.AdvancedPropertiesView;
 using FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.SourceBindingTable;
 using FendeVel.Unity.Jobs.Views.JobOptions.AdvancedOptions;
@@ -67,6 +70,10 @@ namespace Unity.Jobs.Tests
 
         private class Wizard : ISourceBindingTableWizardPresenter
         {
+            public IJobService JobService { get; set; }
+            public ITableNodeParameterPM InputParameter { get; set; }
+            public IUndoManager UndoManager { get; set; }
+            public bool Show() { return false; }
             public INodeParameterPM SourceParameter { get; set; }
             public ITableJobVariable SourceVariable { get; set; }
             public IDictionary<string, string> Mappings { get; set; }
@@ -100,19 +107,142 @@ namespace Unity.Jobs.Tests
         [Fact]
         public void SourceBindingPageRelaysEventsUntilDisposed()
         {
-            var wrapped = new FakeSourceBindingPresenter();
+            var wrapped = (SourceBindingPresenter)container.Resolve<ISourceBindingPresenter>();
             container.RegisterInstance<ISourceBindingPresenter>(wrapped);
             var page = container.Resolve<ISourceBindingPagePresenter>();
             var senders = new List<object>();
             page.DefaultAction += (s, e) => senders.Add(s);
             page.SelectionChanged += (s, e) => senders.Add(e.SelectedItems[0]);
 
-            wrapped.Raise("row");
-            Assert.Equal(new object[] { wrapped, "row" }, senders);
+            wrapped.Open("row");
+            Assert.Equal(new object[] { "row", wrapped }, senders);
 
             page.Dispose();
-            Assert.False(wrapped.HasHandlers);
-            Assert.True(wrapped.Disposed);
+            wrapped.Open("other");
+            Assert.Equal(2, senders.Count);
+        }
+
+        private readonly UndoManager jobUndo = new UndoManager();
+        private readonly FakeView inputsView = new FakeView();
+
+        private NodeActionEventArgs Inputs(out NodeStringParameter text, out TableNodeParameter table)
+        {
+            var flow = new WorkFlowJob();
+            var source = flow.Add(new WorkFlowNode("S", "Source", "T"));
+            source.AddOutputParameter(new TableNodeParameter("OUT", "id", "city"));
+            var node = flow.Add(new WorkFlowNode("N", "Sink", "T"));
+            text = new NodeStringParameter("Name", "a");
+            table = new TableNodeParameter("IN", "ID", "CITY");
+            node.AddInputParameter(text);
+            node.AddInputParameter(table);
+            container.RegisterInstance<IInputsView>(inputsView);
+            return new NodeActionEventArgs { Node = node, IsEditable = true, JobService = new JobService(flow, jobUndo) };
+        }
+
+        [Fact]
+        public void InputsGridShowsEachInputAndEditsOnlyWhenEditable()
+        {
+            NodeStringParameter text;
+            TableNodeParameter table;
+            NodeActionEventArgs args = Inputs(out text, out table);
+            var inputs = container.Resolve<IInputsPresenter>();
+
+            inputs.SetupPresenter(args);
+            Assert.Same(args.Node, inputsView.Node);
+            Assert.True(inputsView.IsEditable);
+            Assert.IsNotType<TableNodeParameterPM>(inputsView.Parameters[0]);
+            Assert.Same(table, Assert.IsAssignableFrom<ITableNodeParameterPM>(inputsView.Parameters[1]).Parameter);
+
+            inputsView.Select(inputsView.Parameters[0]);
+            inputsView.EndEdit("b");
+            Assert.Equal("b", text.DefaultValue);
+            jobUndo.Undo();
+            Assert.Equal("a", text.DefaultValue);
+
+            inputs.IsEditable = false;
+            inputsView.EndEdit("c");
+            Assert.Equal("a", text.DefaultValue);
+        }
+
+        [Fact]
+        public void AdvancedPropertiesOkIsOneJobUndoAndCancelUndoesTheEdits()
+        {
+            NodeStringParameter text;
+            TableNodeParameter table;
+            NodeActionEventArgs args = Inputs(out text, out table);
+            foreach (bool ok in new[] { true, false })
+            {
+                var inputs = container.Resolve<InputsPresenter>();
+                container.RegisterInstance<IInputsPresenter>(inputs);
+                var dialog = (AdvancedPropertiesDialogPresenter)container.Resolve<IAdvancedPropertiesDialogPresenter>();
+                dialog.OuterUndo = jobUndo;
+                dialog.InnerUndo = new UndoManager();
+                inputs.SetupPresenter(args);
+                inputsView.Select(inputsView.Parameters[0]);
+                inputsView.EndEdit("b");
+                inputsView.EndEdit("c");
+
+                if (ok) dialog.ExecuteOKCommand(); else dialog.ExecuteCancelCommand();
+
+                Assert.Equal(ok, dialog.DialogResult);
+                Assert.Equal(ok ? "c" : "a", text.DefaultValue);
+                if (!ok) continue;
+                jobUndo.Undo();
+                Assert.Equal("a", text.DefaultValue);
+                Assert.False(jobUndo.CanUndo);
+                jobUndo.Redo();
+                Assert.Equal("c", text.DefaultValue);
+                jobUndo.Undo();
+            }
+            Assert.False(jobUndo.CanUndo);
+        }
+
+        private class SourcePage : ISourceBindingPagePresenter
+        {
+            public bool Allow;
+            public event DefaultActionEventHandler DefaultAction;
+            public event SelectionEventHandler SelectionChanged;
+            public object View { get { return "source page"; } }
+            public ISourceBindingTableWizardPresenter Wizard { get; set; }
+            public IJobService JobService { get; set; }
+            public ITableNodeParameterPM InputParameter { get; set; }
+            public ITableNodeParameterPM SourceParameter { get; set; }
+            public ITableJobVariable SourceVariable { get; set; }
+            public bool OnNextFrom() { return Allow; }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void SourceBindingWizardStaysOnARefusedPageAndBindsInOneUndoableStep()
+        {
+            NodeStringParameter text;
+            TableNodeParameter table;
+            NodeActionEventArgs args = Inputs(out text, out table);
+            var page = new SourcePage();
+            container.RegisterInstance<ISourceBindingPagePresenter>(page);
+            var sources = (SourceBindingPresenter)container.Resolve<ISourceBindingPresenter>();
+            sources.JobService = args.JobService;
+            sources.InputParameter = container.Resolve<ITableNodeParameterPM>(new ParameterOverride("parameter", table));
+            var wizard = (SourceBindingTableWizardPresenter)container.Resolve<ISourceBindingTableWizardPresenter>();
+            wizard.UndoManager = jobUndo;
+            wizard.InputParameter = (ITableNodeParameterPM)sources.InputParameter;
+
+            wizard.Next();
+            wizard.ExecuteOKCommand();
+            Assert.Null(wizard.DialogResult);
+            Assert.Equal("source page", wizard.Content);
+
+            page.Allow = true;
+            page.SourceParameter = (ITableNodeParameterPM)Assert.Single(sources.Sources);
+            wizard.Next();
+            wizard.ExecuteOKCommand();
+            Assert.True(wizard.DialogResult);
+            Assert.Same(page.SourceParameter.Parameter, table.SourceParameter);
+            Assert.Equal(new Dictionary<string, string> { { "ID", "id" }, { "CITY", "city" } }, table.ColumnMappings);
+
+            jobUndo.Undo();
+            Assert.Null(table.SourceParameter);
+            Assert.Empty(table.ColumnMappings);
         }
     }
 }

@@ -4,7 +4,6 @@ using FendeVel.Unity.Common.Objects;
 using FendeVel.Unity.Common.Services.Job;
 using FendeVel.Unity.Common.Undo;
 using FendeVel.Unity.Common.Views;
-using FendeVel.Unity.Common.Views.InputsOutputs;
 using FendeVel.Unity.Jobs.Editor;
 using FendeVel.Unity.Jobs.Editor.ForkLoop.ForkLoopProperties;
 using FendeVel.Unity.Jobs.Views.EditorStatusView;
@@ -23,9 +22,8 @@ namespace Unity.Jobs.Tests
         public void DataJobEditorTurnsOffRunCommandsAndHoldsOneInputsTab()
         {
             var flow = new DataFlow { Name = "Load" };
-            var inputs = new FakeInputsPresenter();
             container.RegisterInstance<IJobService>(new JobService(flow, new UndoManager()))
-                .RegisterInstance<IInputsPresenter>(inputs)
+                .RegisterInstance<FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.IInputsView>(new FakeView())
                 .RegisterInstance<IJobEditorView>(new FakeView())
                 .RegisterInstance<IEditorStatusView>(new EditorStatus())
                 .RegisterInstance<IEntity>(new RepositoryEntity(PathURL.GetPathURL("Local", "/Jobs/Load", "DataJob"), "DataJob"));
@@ -37,7 +35,7 @@ namespace Unity.Jobs.Tests
             Assert.False(editor.PauseCommand.IsActive);
             Assert.False(editor.RunProcessJobCommand.IsActive);
             Assert.False(editor.RunContinueCommand.IsActive);
-            Assert.Same(inputs, Assert.Single(editor.NodePresenters));
+            Assert.IsType<FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.InputsPresenter>(Assert.Single(editor.NodePresenters));
             Assert.Contains("DataJobs/dfU_DataFlow.html", HelpPresenter.Shown);
         }
 

@@ -47,7 +47,8 @@ namespace Unity.Jobs.Tests
         FendeVel.Unity.Jobs.Views.JobOptions.IJobOptionsView,
         FendeVel.Unity.Jobs.Views.JobOptions.NewJobOptions.INewJobOptionsView,
         FendeVel.Unity.Jobs.Views.JobOptions.ExternalDataProviderOptions.IExternalDataProviderOptionsView,
-        FendeVel.Unity.Jobs.Views.BreakpointsView.IBreakpointsView
+        FendeVel.Unity.Jobs.Views.BreakpointsView.IBreakpointsView,
+        FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.IInputsView
     {
         public object Model { get; set; }
         public readonly List<bool> Normalized = new List<bool>();
@@ -57,40 +58,18 @@ namespace Unity.Jobs.Tests
         public IList SelectedItems { get; set; } = new ArrayList();
         public event SelectionEventHandler SelectionChanged;
         public event DefaultActionEventHandler DefaultAction;
+        public IList<INodeParameterPM> Parameters { get; set; }
+        public INode Node { get; set; }
+        public bool IsEditable { get; set; }
+        public event DefaultValueShowEditorHandler DefaultValueDoubleClick;
+        public event DefaultValueEditEndingHandler DefaultValueEditEnding;
+        public void Dispose() { }
+        public void EndEdit(string value) { DefaultValueEditEnding?.Invoke(this, new DefaultValueEventArgs(value)); }
+
         public void Select(params object[] items)
         {
             SelectedItems = new ArrayList(items);
             SelectionChanged?.Invoke(this, new SelectionEventArgs(SelectedItems));
-        }
-    }
-
-    class FakeInputsPresenter : IInputsPresenter
-    {
-        public object View { get; set; }
-        public IUndoManager UndoManager { get; set; }
-        public bool IsEditable { get; set; }
-        public INodeActionEventArgs SetUp;
-        public void SetupPresenter(INodeActionEventArgs args) { SetUp = args; }
-        public void Dispose() { }
-    }
-
-    class FakeSourceBindingPresenter : ISourceBindingPresenter
-    {
-        public event DefaultActionEventHandler DefaultAction;
-        public event SelectionEventHandler SelectionChanged;
-        public object View { get; set; }
-        public int NodeCount { get; set; }
-        public IJobService JobService { get; set; }
-        public INodeParameterPM InputParameter { get; set; }
-        public object SourceParameter { get; set; }
-        public object SourceVariable { get; set; }
-        public bool Disposed;
-        public void Dispose() { Disposed = true; }
-        public bool HasHandlers { get { return DefaultAction != null || SelectionChanged != null; } }
-        public void Raise(object item)
-        {
-            DefaultAction?.Invoke(this, new DefaultActionEventArgs(item));
-            SelectionChanged?.Invoke(this, new SelectionEventArgs(new ArrayList { item }));
         }
     }
 }

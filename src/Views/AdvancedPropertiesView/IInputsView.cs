@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Windows.Input;
 using FendeVel.Unity.Common;
 using FendeVel.Unity.Common.Views;
 using FendeVel.Unity.Common.Views.InputsOutputs;
@@ -20,6 +21,17 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
         event SelectionEventHandler SelectionChanged;
         event DefaultValueShowEditorHandler DefaultValueDoubleClick;
         event DefaultValueEditEndingHandler DefaultValueEditEnding;
+    }
+
+    /// <summary>
+    /// The grid's double-clicks on a source binding and on a run-time value. They stand apart from
+    /// IInputsView because their WPF delegate type keeps any class that declares them from loading
+    /// where WPF does not run.
+    /// </summary>
+    public interface IInputsViewMouseEvents
+    {
+        event MouseButtonEventHandler SourceBindingDoubleClick;
+        event MouseButtonEventHandler RunTimeValueDoubleClick;
     }
 
     public interface IParameterNameDialogPresenter

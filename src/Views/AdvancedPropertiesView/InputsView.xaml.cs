@@ -81,7 +81,7 @@
 namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
 
 {
-  public partial class InputsView : UserControl, IInputsView
+  public partial class InputsView : UserControl, IInputsView, IInputsViewMouseEvents
 
   {
 

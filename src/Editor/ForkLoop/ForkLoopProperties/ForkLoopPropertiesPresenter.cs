@@ -35,7 +35,7 @@ namespace FendeVel.Unity.Jobs.Editor.ForkLoop.ForkLoopProperties
         /// straight to DefaultValue, not through ParallelIterations, so undo and redo log no
         /// further entries.
         /// </summary>
-        private class ForkLoopIterationsChangedUndoable : AbstractUndoable
+        internal class ForkLoopIterationsChangedUndoable : AbstractUndoable
         {
             private IStringNodeParameter param;
             private string newValue;

@@ -14,15 +14,20 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.SourceBindingTable
 {
     public interface ISourceBindingTableWizardPresenter
     {
+        IJobService JobService { get; set; }
+        ITableNodeParameterPM InputParameter { get; set; }
+        IUndoManager UndoManager { get; set; }
         INodeParameterPM SourceParameter { get; }
         ITableJobVariable SourceVariable { get; }
         IDictionary<string, string> Mappings { get; set; }
+        bool Show();
     }
 
     public interface ISourceBindingPagePresenter : IDisposable
     {
         event DefaultActionEventHandler DefaultAction;
         event SelectionEventHandler SelectionChanged;
+        object View { get; }
         ISourceBindingTableWizardPresenter Wizard { get; set; }
         IJobService JobService { get; set; }
         ITableNodeParameterPM InputParameter { get; set; }
@@ -33,6 +38,7 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.SourceBindingTable
 
     public interface IColumnMappingsPagePresenter : IDisposable
     {
+        object View { get; }
         ISourceBindingTableWizardPresenter Wizard { get; set; }
         ITableNodeParameter InputParameter { get; set; }
         IUndoManager UndoManager { get; set; }
