@@ -122,6 +122,8 @@ namespace FendeVel.Unity.Jobs
                 .RegisterType<IFlowNodeToolbar, FlowNodeToolbar>()
                 .RegisterType<IEditorStatusView, EditorStatusView>()
                 .RegisterType<LogRowDetailsView>()
+                .RegisterType<ConflictDialogView>()
+                .RegisterType<IColumnMappingsView, ColumnMappingsView>()
                 .RegisterType<NodeSpecificOptionsView>()
                 .RegisterType<INodeSpecificOptionsPresenter, NodeSpecificOptionsPresenter>()
                 .RegisterType<ILogRowDetailsDialogPresenter, LogRowDetailsDialogPresenter>()

@@ -194,13 +194,18 @@ namespace FendeVel.Unity.Common.Services.Job
     {
     }
 
+    /// <summary>A node as a run shows it: its tables and variables with the values they ran with.</summary>
     public interface IRunWorkFlowObjectPM
     {
         string Name { get; }
+        IList<INodeParameterPM> InputParameters { get; }
+        IList<INodeParameterPM> OutputParameters { get; }
+        IList<IJobVariablePM> Variables { get; }
     }
 
     public interface IJobVariablePM
     {
+        string Name { get; }
         void DisplayValue();
     }
 

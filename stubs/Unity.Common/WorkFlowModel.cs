@@ -217,6 +217,9 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         IList<INodeParameter> InputParameters { get; }
         IList<INodeParameter> OutputParameters { get; }
         bool IsSequenceNumberEditable { get; }
+        bool IsSerialProcessing { get; set; }
+        bool IsDefaultTarget { get; set; }
+        int SequenceNumber { get; set; }
         bool CanCreateParameterMappings { get; }
         INodeParameter GetInputParameter(string name);
         void GetSuccessorSlot(int successor, out int slot, out int input);
@@ -286,6 +289,9 @@ namespace FendeVel.Unity.WorkFlowModel.Objects
         public string Name { get; set; }
         public string NodeType { get; private set; }
         public bool IsSequenceNumberEditable { get; set; }
+        public bool IsSerialProcessing { get; set; }
+        public bool IsDefaultTarget { get; set; }
+        public int SequenceNumber { get; set; }
         public bool CanCreateParameterMappings { get; set; }
         public IFlowContainer FlowContainer { get { return Container; } }
         public IList<INodeParameter> InputParameters { get { return parameters.AsReadOnly(); } }

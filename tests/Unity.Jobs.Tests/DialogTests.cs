@@ -19,6 +19,11 @@ namespace Unity.Jobs.Tests
     public class DialogTests
     {
         private readonly IUnityContainer container = TestHost.Start();
+        public DialogTests()
+        {
+            container.RegisterInstance<IColumnMappingsView>(new FakeView());
+        }
+
         private MessageBoxService Messages { get { return (MessageBoxService)container.Resolve<IMessageBoxService>(); } }
 
         [Fact]

@@ -48,7 +48,8 @@ namespace Unity.Jobs.Tests
         FendeVel.Unity.Jobs.Views.JobOptions.NewJobOptions.INewJobOptionsView,
         FendeVel.Unity.Jobs.Views.JobOptions.ExternalDataProviderOptions.IExternalDataProviderOptionsView,
         FendeVel.Unity.Jobs.Views.BreakpointsView.IBreakpointsView,
-        FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.IInputsView
+        FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.IInputsView,
+        FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.SourceBindingTable.IColumnMappingsView
     {
         public object Model { get; set; }
         public readonly List<bool> Normalized = new List<bool>();

@@ -59,6 +59,8 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
         public void SetupPresenter(INodeActionEventArgs args)
         {
             this.args = args;
+            // The node is also the model of the serial-processing, default-target and order rows.
+            view.Model = args.Node;
             view.Node = args.Node;
             view.Parameters = args.Node.InputParameters.Select(CreateParameterPM).ToList();
             IsEditable = args.IsEditable;

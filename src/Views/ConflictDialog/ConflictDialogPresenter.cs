@@ -42,11 +42,14 @@ namespace FendeVel.Unity.Jobs.Views.ConflictDialog
     {
         private readonly List<IFieldResolution> resolutions = new List<IFieldResolution>();
 
-        public ConflictDialogPresenter(IUnityContainer container) : base(container)
+        public ConflictDialogPresenter(IUnityContainer container, ConflictDialogView view) : base(container)
         {
             FieldNames = new ObservableCollection<string>();
             AvailableFields = new ObservableCollection<string>();
             FieldNames.CollectionChanged += (s, e) => SyncResolutions();
+            AvailableFields.CollectionChanged += (s, e) => OnPropertyChanged("Choices");
+            view.Model = this;
+            Content = view;
         }
 
         public ObservableCollection<string> FieldNames { get; private set; }
@@ -64,6 +67,7 @@ namespace FendeVel.Unity.Jobs.Views.ConflictDialog
             resolutions.RemoveAll(r => !FieldNames.Contains(r.FieldName));
             foreach (string name in FieldNames.Where(n => resolutions.All(r => r.FieldName != n)))
                 resolutions.Add(new FieldResolution(name));
+            OnPropertyChanged("Resolutions");
         }
     }
 }

@@ -72,6 +72,7 @@ namespace FendeVel.Unity.Jobs.Views.LogView {
             // but keeps the previous title.
             set {
                 _runNode = value;
+                OnPropertyChanged( "RunNode" );
 
                 if( null != value ) {
                     Title = string.Format( RS.LogRowDetailsDialogTitleFormat, value.Name );

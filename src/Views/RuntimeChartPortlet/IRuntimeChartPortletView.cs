@@ -54,6 +54,10 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet
                 if (hit.ChartElementType == ChartElementType.DataPoint)
                     SliceSelected?.Invoke(this, new DefaultActionEventArgs(((DataPoint)hit.Object).LabelToolTip));
             };
+            crumbs.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new System.Windows.RoutedEventHandler((s, e) =>
+                BreadCrumbSelected?.Invoke(this, new DefaultActionEventArgs(((System.Windows.FrameworkElement)e.OriginalSource).DataContext))));
+            crumbs.ItemTemplate = (System.Windows.DataTemplate)System.Windows.Markup.XamlReader.Parse(
+                "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation'><Button Content='{Binding NodeName}'/></DataTemplate>");
             var panel = new DockPanel();
             DockPanel.SetDock(crumbs, Dock.Top);
             panel.Children.Add(crumbs);
@@ -71,12 +75,7 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet
             set
             {
                 breadCrumbList = value;
-                crumbs.Items.Clear();
                 crumbs.ItemsSource = value;
-                crumbs.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new System.Windows.RoutedEventHandler((s, e) =>
-                    BreadCrumbSelected?.Invoke(this, new DefaultActionEventArgs(((System.Windows.FrameworkElement)e.OriginalSource).DataContext))));
-                crumbs.ItemTemplate = (System.Windows.DataTemplate)System.Windows.Markup.XamlReader.Parse(
-                    "<DataTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation'><Button Content='{Binding NodeName}'/></DataTemplate>");
             }
         }
 

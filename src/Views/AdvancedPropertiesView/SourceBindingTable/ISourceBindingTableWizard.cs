@@ -47,6 +47,10 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.SourceBindingTable
         bool OnFinish();
     }
 
+    public interface IColumnMappingsView : FendeVel.Unity.Common.Views.IView
+    {
+    }
+
     public interface IColumnMappingsPresenter : IDisposable
     {
         object View { get; }
