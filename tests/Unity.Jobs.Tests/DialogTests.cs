@@ -248,6 +248,15 @@ namespace Unity.Jobs.Tests
             jobUndo.Undo();
             Assert.Null(table.SourceParameter);
             Assert.Empty(table.ColumnMappings);
+
+            page.SourceParameter = null;
+            page.SourceVariable = new TableJobVariable("Cities");
+            wizard = (SourceBindingTableWizardPresenter)container.Resolve<ISourceBindingTableWizardPresenter>();
+            wizard.UndoManager = jobUndo;
+            wizard.InputParameter = (ITableNodeParameterPM)sources.InputParameter;
+            wizard.Next();
+            wizard.ExecuteOKCommand();
+            Assert.Same(page.SourceVariable, table.SourceVariable);
         }
     }
 }

@@ -120,15 +120,15 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.SourceBindingTable
             // kept.
             bool bSame = false;
 
-            if (SourceParameter != null &&
+            if (SourceParameter != null && Wizard.SourceParameter != null &&
                 SourceParameter.Equals(Wizard.SourceParameter.Parameter))
             {
                 bSame = true;
             }
 
-            // The as cast leaves SourceParameter null when the wizard's parameter is not a table
+            // SourceParameter is null when the wizard's source is a variable or not a table
             // parameter.
-            SourceParameter = Wizard.SourceParameter.Parameter as ITableNodeParameter;
+            SourceParameter = Wizard.SourceParameter == null ? null : Wizard.SourceParameter.Parameter as ITableNodeParameter;
 
             if (SourceVariable != null &&
                 SourceVariable.Equals(Wizard.SourceVariable))
