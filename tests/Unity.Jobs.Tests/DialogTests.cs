@@ -19,6 +19,7 @@ namespace Unity.Jobs.Tests
     public class DialogTests
     {
         private readonly IUnityContainer container = TestHost.Start();
+
         public DialogTests()
         {
             container.RegisterInstance<IColumnMappingsView>(new FakeView());
