@@ -92,7 +92,8 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
     /// <summary>
     /// Positions of the columns as declared in the XAML (Name 0, Description 1, Default Value 2,
     /// Null Macro 3, Source Binding 4, Run-time Value 5). The double-click and begin-edit handlers
-    /// compare them with a column's DisplayIndex, which is its current on-screen position.
+    /// compare them with a column's index in the grid's Columns, which stays the same when the
+    /// user reorders the columns on screen.
     /// </summary>
     private const int DEFAULT_VALUE_COLUMN_INDEX  = 2;
 
@@ -678,15 +679,15 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
 
         DataGridCell cell = dep as DataGridCell;
 
-        int displayIndex = cell.Column.DisplayIndex;
+        int columnIndex = propertiesGrid.Columns.IndexOf(cell.Column);
 
 
 
         // For example, double-clicking the TextBlock in a Default Value cell walks up to its
-        // DataGridCell, whose column has DisplayIndex 2, so DefaultValueDoubleClick is raised.
+        // DataGridCell, whose column has index 2, so DefaultValueDoubleClick is raised.
         // Cells at index 0, 1 or 3 raise nothing. This fires for every row type, including table
         // parameters whose inline editing BeginningEdit cancels.
-        if (DEFAULT_VALUE_COLUMN_INDEX == displayIndex)
+        if (DEFAULT_VALUE_COLUMN_INDEX == columnIndex)
 
         {
 
@@ -702,7 +703,7 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
 
         }
 
-        else if (SOURCE_BINDING_COLUMN_INDEX  == displayIndex)
+        else if (SOURCE_BINDING_COLUMN_INDEX  == columnIndex)
 
         {
 
@@ -716,7 +717,7 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
 
         }
 
-        else if (RUN_TIME_VALUE_COLUMN_INDEX == displayIndex)
+        else if (RUN_TIME_VALUE_COLUMN_INDEX == columnIndex)
 
         {
 
@@ -796,7 +797,7 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView
 
       // Table parameters may not be edited inline in the Default Value column, although the
       // double-click event is still raised for them.
-      if ((DEFAULT_VALUE_COLUMN_INDEX == e.Column.DisplayIndex) &&
+      if ((DEFAULT_VALUE_COLUMN_INDEX == propertiesGrid.Columns.IndexOf(e.Column)) &&
 
           (e.Row.Item is ITableNodeParameterPM))
 
