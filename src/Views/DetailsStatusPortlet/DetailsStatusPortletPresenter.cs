@@ -528,11 +528,14 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
 
             // Only services created by CreateRunService are in this list; those found in the
             // manager are left alone.
-            foreach (IRunService service in _lstRunServices)
+            lock (_lstRunServices)
             {
-                service.Dispose();
+                foreach (IRunService service in _lstRunServices)
+                {
+                    service.Dispose();
+                }
+                _lstRunServices.Clear();
             }
-            _lstRunServices.Clear();
 
             foreach (BackgroundWorker bw in _lstWorkers)
             {
@@ -771,8 +774,9 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
 
         IRepositoryEntity stateFileEntity;
         /// <summary>
-        /// The entity of the selected history. It is set on the worker thread in bw_LoadStateFile
-        /// and read by CurrentService, ShowLogView and UpdateView's path check.
+        /// The entity of the selected history. It is set when that history's load completes,
+        /// cleared with the selection, and read by CurrentService, ShowLogView and UpdateView's
+        /// path check.
         /// </summary>
         public IRepositoryEntity StateFileEntity
         {
@@ -882,18 +886,32 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
                 string msg;
                 service.LoadState(statefile, out msg);
                 service.StateFileLocation = statefile.Path.ToString();
-                _lstRunServices.Add(service);
+                lock (_lstRunServices)
+                {
+                    // A service finished after Dispose has emptied the list is disposed here.
+                    if (_disposed)
+                    {
+                        service.Dispose();
+                        return null;
+                    }
+                    _lstRunServices.Add(service);
+                }
             }
             return service;
         }
 
         /// <summary>
-        /// Ignored while a job is running, so the live status stays on screen. Clearing the
-        /// selection clears the view. Selecting a history clears the view, shows the progress
-        /// indicator and loads the pair's First path on a BackgroundWorker.
+        /// Clearing the selection drops the selected history's entity, so CurrentService is the
+        /// live run again. Otherwise ignored while a job is running, so the live status stays on
+        /// screen. Clearing the selection clears the view. Selecting a history clears the view,
+        /// shows the progress indicator and loads the pair's First path on a BackgroundWorker.
         /// </summary>
         private void HandleSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (DetailsView.SelectedItem == null)
+            {
+                StateFileEntity = null;
+            }
             if (_bJobRunning)
             {
                 return;
@@ -917,19 +935,18 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
         }
 
         /// <summary>
-        /// Runs on the worker thread. Records the entity in StateFileEntity before creating the
-        /// service, and returns the path as the result so completion can tell whether this load is
-        /// still current.
+        /// Runs on the worker thread. Creates the service and returns the path with the entity as
+        /// the result, so completion can tell whether this load is still current before it records
+        /// the entity in StateFileEntity.
         /// </summary>
         void bw_LoadStateFile(object sender, DoWorkEventArgs e)
         {
             string path = (string)e.Argument;
 
             var runSvcEntity = FoldersService.GetEntityByFilePath(path);
-            StateFileEntity = runSvcEntity;
             IRunService service = CreateRunService(runSvcEntity);
 
-            e.Result = path;
+            e.Result = new Pair<string, IRepositoryEntity>(path, runSvcEntity);
         }
 
         /// <summary>
@@ -939,8 +956,10 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
         /// </summary>
         void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (DetailsView.SelectedItem != null && e.Result.ToString() == DetailsView.SelectedItem.First)
+            var result = (Pair<string, IRepositoryEntity>)e.Result;
+            if (DetailsView.SelectedItem != null && result.First == DetailsView.SelectedItem.First)
             {
+                StateFileEntity = result.Second;
                 _progress.Visibility = System.Windows.Visibility.Collapsed;
                 UpdateView();
             }
@@ -952,7 +971,7 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
         /// <summary>
         /// Rebuilds the history list and its delete commands from the engine. All three collections
         /// are emptied first, so an unset job, an empty folder or a null cursor leaves an empty
-        /// list. The folder used is stored for SettingsChanged to compare against.
+        /// list. The folder, even an empty one, is stored for SettingsChanged to compare against.
         /// </summary>
         private void UpdateStateFileList()
         {
@@ -960,13 +979,13 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
             DeleteSelectedCommands.Clear();
             DeleteFromCommands.Clear();
 
+            _currentStatusFolderPath = FendeVel.Unity.Common.Properties.Settings.Default.RunStatusFolder;
             if (RepositoryEntity == null || string.IsNullOrEmpty(FendeVel.Unity.Common.Properties.Settings.Default.RunStatusFolder))
             {
                 return;
             }
 
             string metadataId = RepositoryEntity.GetAttributeValue("METADATA_ID") as string;
-            _currentStatusFolderPath = FendeVel.Unity.Common.Properties.Settings.Default.RunStatusFolder;
             IWFECursor cursor;
             EngineService.WorkFlowEngine.ListWFStateFiles(metadataId, _currentStatusFolderPath, out cursor);
             if (cursor == null)
