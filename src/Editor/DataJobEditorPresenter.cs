@@ -119,7 +119,9 @@ namespace FendeVel.Unity.Jobs.Editor
             }
             catch( WorkFlowEngineException ex )
             {
-                // A failed XML build ends the save here, so nothing is written to the repository.
+                // A failed XML build ends the save here, so nothing is written to the repository;
+                // the shortcuts are put back first.
+                NormalizeDiagram( ViewWorkFlow, false );
                 MessageBox.Show( ex.Message );
                 return false;
             }
@@ -134,10 +136,15 @@ namespace FendeVel.Unity.Jobs.Editor
 
                 // Replaces the data-flow XML with the XML of the job's WorkFlowJob container,
                 // built with the same shortcut removal and restore as above.
-                doc = ( DataFlowJob.WorkFlowJob as IFlowContainer ).GetAsXML( );
-
-                // Put the shortcuts back in so we don't confuse the user
-                NormalizeDiagram( ViewWorkFlow, false );
+                try
+                {
+                    doc = ( DataFlowJob.WorkFlowJob as IFlowContainer ).GetAsXML( );
+                }
+                finally
+                {
+                    // Put the shortcuts back in so we don't confuse the user
+                    NormalizeDiagram( ViewWorkFlow, false );
+                }
             }
 
             string errmsg;

@@ -79,6 +79,7 @@ namespace FendeVel.Unity.Jobs.Services
                         jobEntity.Content = stream.ReadToEnd();
                     }
                 }
+                stream?.Dispose();
             }
             else
             {

@@ -345,7 +345,7 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.DataFlowDefinitions
                 //update the input field names in successor nodes
                 IAEStepOutputItems distinctOutputItems = node.EngineNode.GetDistinctOutputNames(false);
                 // priorOutputNames keeps original casing; priorOutputNamesMap maps each uppercase
-                // name to its position among the engine's distinct output items, so later checks
+                // name to its position in priorOutputNames, so later checks
                 // are case-insensitive while dialogs can still show the original spelling.
                 priorOutputNames = new List<string>();
                 priorOutputNamesMap = new Dictionary<string, int>();
@@ -359,7 +359,7 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.DataFlowDefinitions
                             priorOutputNames.Add(outputName);
                             // Dictionary.Add throws if two output names differ only in case, so
                             // the engine's distinct list is expected to be distinct ignoring case.
-                            priorOutputNamesMap.Add(outputName.ToUpper(), i);
+                            priorOutputNamesMap.Add(outputName.ToUpper(), priorOutputNames.Count - 1);
                         }
                     }
                 }
@@ -419,7 +419,7 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.DataFlowDefinitions
                 if (node.NumberOfSuccessorNodes > 0)
                 {
                     // Same collection as before the dialog, now giving the new outputs in original
-                    // casing plus an uppercase-to-position map.
+                    // casing plus a map from uppercase name to position in outputNames.
                     IAEStepOutputItems distinctOutputItems = node.EngineNode.GetDistinctOutputNames(false);
                     IList<string> outputNames = new List<string>();
                     IDictionary<string, int> newOutputNamesMap = new Dictionary<string, int>();
@@ -431,7 +431,7 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.DataFlowDefinitions
                             if (!String.IsNullOrEmpty(outputName))
                             {
                                 outputNames.Add(outputName);
-                                newOutputNamesMap.Add(outputName.ToUpper(), i);
+                                newOutputNamesMap.Add(outputName.ToUpper(), outputNames.Count - 1);
                             }
                         }
                     }
@@ -586,13 +586,14 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.DataFlowDefinitions
 
                 // Counts nodes in the job whose name matches exactly (case-sensitive), including
                 // this node, so a count above 1 means the dialog produced a duplicate; the name is
-                // then put back to its value from before the dialog.
+                // then put back to its value from before the dialog, in the redo snapshot too.
                 var duplicateNames = jobService.GetAllNodes().Where(n => String.Equals(n.Name, node.Name)).Count();
                 if (duplicateNames > 1)
                 {
                     var msgBox = jobContainer.Resolve<IMessageBoxService>();
                     msgBox.Show(String.Format(Resources.NamePropertyMustBeUnique, node.Name), "Duplicate node name", MessageBoxButton.OK, MessageBoxImage.Error);
                     node.Name = priorName;
+                    copyOfNewFlow.FindNode(node.ID).Name = priorName;
                 }
 
                 // Closes the compound step after the name check, so everything recorded since it
@@ -701,6 +702,7 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.DataFlowDefinitions
                 node, beforeFieldNames, afterFieldNames, container);
             if (updatedNodes.Count == 0)
             {
+                copyOfFlowBeforePropagation.Dispose();
                 return;
             }
             // Every changed node is taken to belong to the same flow as the first, so one snapshot

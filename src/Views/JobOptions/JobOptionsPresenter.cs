@@ -66,6 +66,7 @@ namespace FendeVel.Unity.Jobs.Views.JobOptions
 			{
 				RunStatusFolder = dlgBrowse.SelectedPath;
 			}
+			dlgBrowse.Dispose( );
 		}
 
 		private void LoadConfigOptions()

@@ -205,10 +205,9 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 			IList<INodeInfo> runningTimes = QueryContainedInItems(logitems, containedValue);
 			if (runningTimes.Count > 0) {
 				if (containedValue != null && !IsSelectedNodeAlreadyInList(selectedNode)) {
-					// The crumb is a new NodeInfo with ContainedIn "Job1" and Duration 1200
-					// whatever the chosen node's values, so Node_info after a crumb click reports
-					// 1200 seconds.
-					_breadCrumbList.Add(new NodeInfo(containedValue, "DataFlow","Data Flow", null, null, "Job1", 1200));
+					// The crumb is a new NodeInfo with ContainedIn "Job1" and the chosen node's
+					// Duration, so Node_info after a crumb click reports the node's own duration.
+					_breadCrumbList.Add(new NodeInfo(containedValue, "DataFlow","Data Flow", null, null, "Job1", selectedNode.Duration));
 				}
 			} else {
 				runningTimes = QueryContainedInItems(logitems, selectedNode.ContainedIn);

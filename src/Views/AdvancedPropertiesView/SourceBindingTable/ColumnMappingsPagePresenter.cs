@@ -180,9 +180,11 @@ namespace FendeVel.Unity.Jobs.Views.AdvancedPropertiesView.SourceBindingTable
         /// <summary>
         /// Disposing the page also disposes the wrapped presenter.
         /// </summary>
-        public void Dispose()
+        public override void Dispose()
         {
             _presenter.Dispose();
+
+            base.Dispose();
         }
 
         #endregion

@@ -67,6 +67,7 @@ namespace FendeVel.Unity.Jobs.Views.JobOptions.ExternalDataProviderOptions
             {
                 FromFileText = ofd.FileName;
             }
+            ofd.Dispose();
         }
 
         /// <summary>
