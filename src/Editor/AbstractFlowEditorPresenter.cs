@@ -40,9 +40,9 @@ namespace FendeVel.Unity.Jobs.Editor
             StatusView = statusView;
             Aggregator = container.Resolve<IEventAggregator>();
             JobService = container.Resolve<IJobService>();
-            PauseCommand = new AgentCommand2(() => { }, false);
-            RunProcessJobCommand = new AgentCommand2(() => { }, false);
-            RunContinueCommand = new AgentCommand2(() => { }, false);
+            PauseCommand = new DelegateCommand2(() => { }, false);
+            RunProcessJobCommand = new DelegateCommand2(() => { }, false);
+            RunContinueCommand = new DelegateCommand2(() => { }, false);
             viewJobEditor.Model = this;
             CreateNodeTabs(container);
         }
@@ -59,9 +59,9 @@ namespace FendeVel.Unity.Jobs.Editor
         protected IEventAggregator Aggregator { get; private set; }
         protected IJobService JobService { get; private set; }
         protected IFlowContainer FlowContainer { get { return JobService.WorkFlowContainer; } }
-        public AgentCommand2 PauseCommand { get; private set; }
-        public AgentCommand2 RunProcessJobCommand { get; private set; }
-        public AgentCommand2 RunContinueCommand { get; private set; }
+        public DelegateCommand2 PauseCommand { get; private set; }
+        public DelegateCommand2 RunProcessJobCommand { get; private set; }
+        public DelegateCommand2 RunContinueCommand { get; private set; }
 
         protected abstract void CreateNodeTabs(IUnityContainer container);
 

@@ -205,12 +205,12 @@ namespace FendeVel.Unity.Common.Undo
 namespace FendeVel.Unity.Common.Commands
 {
     /// <summary>A command that runs an action; IsActive says whether it may run.</summary>
-    public class AgentCommand2 : ICommand
+    public class DelegateCommand2 : ICommand
     {
         private readonly Action action;
         private bool isActive;
 
-        public AgentCommand2(Action action, bool isActive)
+        public DelegateCommand2(Action action, bool isActive)
         {
             this.action = action;
             this.isActive = isActive;
@@ -339,10 +339,10 @@ namespace FendeVel.Unity.Common.Commands
     }
 
     /// <summary>A command that hands its parameter to an action.</summary>
-    public class EnvoyCommand : ICommand
+    public class DelegateCommand : ICommand
     {
         private readonly Action<object> action;
-        public EnvoyCommand(Action<object> action) { this.action = action; }
+        public DelegateCommand(Action<object> action) { this.action = action; }
         public event EventHandler CanExecuteChanged;
         public bool CanExecute(object parameter) { return true; }
         public void Execute(object parameter) { action(parameter); }

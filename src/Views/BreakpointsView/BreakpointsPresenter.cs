@@ -29,9 +29,9 @@ namespace FendeVel.Unity.Jobs.Views.BreakpointsView
         /// Command instances created in createActions; Dispose unregisters these same objects, so
         /// replacing them after registration would leave the old ones registered.
         /// </summary>
-        private AgentCommand2 cmdDeleteBreakpoint;
-        private AgentCommand2 cmdDeleteAllBreakpoints;
-        private AgentCommand2 cmdFindInFlow;
+        private DelegateCommand2 cmdDeleteBreakpoint;
+        private DelegateCommand2 cmdDeleteAllBreakpoints;
+        private DelegateCommand2 cmdFindInFlow;
 
         #endregion
 
@@ -112,11 +112,11 @@ namespace FendeVel.Unity.Jobs.Views.BreakpointsView
         #region Private Methods
         private void createActions()
         {
-            cmdDeleteBreakpoint = new AgentCommand2(DeleteBreakpoint, true);
+            cmdDeleteBreakpoint = new DelegateCommand2(DeleteBreakpoint, true);
             _commands.DeleteBreakpoint.RegisterCommand(cmdDeleteBreakpoint);
-            cmdDeleteAllBreakpoints = new AgentCommand2(DeleteAllBreakpoints, true);
+            cmdDeleteAllBreakpoints = new DelegateCommand2(DeleteAllBreakpoints, true);
             _commands.DeleteAllBreakpoints.RegisterCommand(cmdDeleteAllBreakpoints);
-            cmdFindInFlow = new AgentCommand2(FindInFlow, true);
+            cmdFindInFlow = new DelegateCommand2(FindInFlow, true);
             _commands.FindInFlow.RegisterCommand(cmdFindInFlow);
         }
 
@@ -126,7 +126,7 @@ namespace FendeVel.Unity.Jobs.Views.BreakpointsView
         {
             // This manually triggers an update of the command status as some
             // of the commands handled in this presenter are not automatically updated in the framework, unlike
-            // all the other command types (such as the ManagedAgentCommands). 
+            // all the other command types (such as the ManagedDelegateCommands). 
 
             IList selectedItems = _view.SelectedItems;
             // Delete and Find in Flow need exactly one selected item, so zero or two selections

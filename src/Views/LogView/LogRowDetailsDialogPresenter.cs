@@ -20,17 +20,17 @@ namespace FendeVel.Unity.Jobs.Views.LogView {
             set;
         }
 
-        public EnvoyCommand ViewTableInputs {
+        public DelegateCommand ViewTableInputs {
             get;
             private set;
         }
 
-        public EnvoyCommand ViewTableOutputs {
+        public DelegateCommand ViewTableOutputs {
             get;
             private set;
         }
 
-        public EnvoyCommand ViewVariableValue {
+        public DelegateCommand ViewVariableValue {
             get;
             private set;
         }
@@ -49,9 +49,9 @@ namespace FendeVel.Unity.Jobs.Views.LogView {
 
             // The input and output commands share ShowRunTimeValue. Each parameter is cast with
             // as, so a null or wrongly typed parameter does nothing instead of throwing.
-            ViewTableInputs = new EnvoyCommand( ViewInputTable );
-            ViewTableOutputs = new EnvoyCommand( ViewOutputTable );
-            ViewVariableValue = new EnvoyCommand( ExecuteViewVariableValue );
+            ViewTableInputs = new DelegateCommand( ViewInputTable );
+            ViewTableOutputs = new DelegateCommand( ViewOutputTable );
+            ViewVariableValue = new DelegateCommand( ExecuteViewVariableValue );
 
             // These limits keep the dialog between 200 by 100 and 1000 by 800.
             MinWidth = 200;
