@@ -48,7 +48,7 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.ProcessFlowDefinitions
           this.Name = Resources.ProfileReferenceDefinitionName;
           this.Description = Resources.ProfileReferenceDefinitionDescription;
           this.Type = "PROFILE_NODE";
-          IIconService iconSvc = (IIconService)container.Resolve<IIconService>();
+          IIconService iconSvc = container.Resolve<IIconService>();
           this.Icon16 = iconSvc.GetIconUri("Nodes/ProfileReference16.png");
           this.Icon24 = iconSvc.GetIconUri("Nodes/ProfileReference24.png");
           this.Category = Resources.UtilitiesCategoryName;
@@ -145,8 +145,6 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.ProcessFlowDefinitions
     /// <returns>True.</returns>
     public override bool DefaultAction(INodeActionEventArgs eventArgs)
     {
-        INode node = eventArgs.Node;
-
         // The presenter comes from the base class's view stack helper. It is then set to use
         // PROFILE_URI as its path parameter, with an editable name and a visible, editable
         // location.
@@ -194,7 +192,7 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.ProcessFlowDefinitions
         }
         else
         {
-            IWorkFlowTabPresenter presenter = (IWorkFlowTabPresenter)eventArgs.JobContainer.Resolve<IWorkFlowTabPresenter>();
+            IWorkFlowTabPresenter presenter = eventArgs.JobContainer.Resolve<IWorkFlowTabPresenter>();
             // With no referenced profile, fall back to the presenter so the user can set the
             // profile's name and location.
             DefaultAction(eventArgs);
