@@ -845,10 +845,10 @@ namespace FendeVel.Unity.Jobs.NodeDefinitions.DataFlowDefinitions
             IUndoManager undoManager = container.Resolve<IUndoManager>();
             foreach (IDataFlowNode node in updatedNodes)
             {
-                IDataFlowNode node1 = copyOfFlowBeforePropagation.FindNode(node.ID) as IDataFlowNode;
-                IDataFlowNode node2 = copyOfFlowAfterPropagation.FindNode(node.ID) as IDataFlowNode;
+                IDataFlowNode nodeBefore = copyOfFlowBeforePropagation.FindNode(node.ID) as IDataFlowNode;
+                IDataFlowNode nodeAfter = copyOfFlowAfterPropagation.FindNode(node.ID) as IDataFlowNode;
                 IDataFlowUnitDefinition unitDef = container.Resolve<IUnitDefinitionService>().GetUnitDefinition(node.NodeType) as IDataFlowUnitDefinition;
-                undoManager.AddUndoable(new EditPropertiesUndoable(unitDef, node2, node1, node.ID, node.DataFlow));
+                undoManager.AddUndoable(new EditPropertiesUndoable(unitDef, nodeAfter, nodeBefore, node.ID, node.DataFlow));
                 node.RefreshInputParameters();
                 node.RefreshOutputParameters();
                 node.FireChangedEvent(new WFEventArgs(NodeEvents.OBJECT_CHANGED, null, null, copyOfFlowBeforePropagation));

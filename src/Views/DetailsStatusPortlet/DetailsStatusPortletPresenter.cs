@@ -944,7 +944,7 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
             string path = (string)e.Argument;
 
             var runSvcEntity = FoldersService.GetEntityByFilePath(path);
-            IRunService service = CreateRunService(runSvcEntity);
+            CreateRunService(runSvcEntity);
 
             e.Result = new Pair<string, IRepositoryEntity>(path, runSvcEntity);
         }
@@ -1009,10 +1009,10 @@ namespace FendeVel.Unity.Jobs.Views.DetailsStatusPortlet
                 StateFiles.Add(file);
 
                 // file is declared inside the loop, so each command captures its own entry.
-                var cmd = new VisualCommand(() => DeleteSelectedHistory(file), file.Second.ToString()) { IsEnabled = true };
-                DeleteSelectedCommands.Add(cmd);
-                var cmd2 = new VisualCommand(() => DeleteHistoriesFrom(file), file.Second.ToString()) { IsEnabled = true };
-                DeleteFromCommands.Add(cmd2);
+                var deleteSelectedCommand = new VisualCommand(() => DeleteSelectedHistory(file), file.Second.ToString()) { IsEnabled = true };
+                DeleteSelectedCommands.Add(deleteSelectedCommand);
+                var deleteFromCommand = new VisualCommand(() => DeleteHistoriesFrom(file), file.Second.ToString()) { IsEnabled = true };
+                DeleteFromCommands.Add(deleteFromCommand);
             }
 
             if (StateFiles.Count > 0)
