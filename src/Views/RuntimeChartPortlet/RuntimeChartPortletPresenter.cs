@@ -141,8 +141,7 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 		private void HandleSliceSelectionEvent(object src, DefaultActionEventArgs e) {
 
 			String containedValue = e.Item as String;
-			var containedItem = GetAttributeValue(containedValue);
-			INodeInfo selectedNode = containedItem as INodeInfo;
+			INodeInfo selectedNode = FindNodeInfo(containedValue);
 			RenderPieChart(_runList, selectedNode.NodeName, selectedNode);
 		}
 
@@ -165,8 +164,8 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 				// Example: with the trail [Job1, 1_Node4_Outer_Step, 2_OS_Node4_Outer_Step],
 				// clicking the middle entry removes the last one and draws the four children of
 				// "1_Node4_Outer_Step".
-				Int32 cnt = _breadCrumbList.IndexOf(selectedNode);
-				if (cnt > 0) {
+				Int32 crumbIndex = _breadCrumbList.IndexOf(selectedNode);
+				if (crumbIndex > 0) {
 					RenderPieChart(_runList, selectedNode.NodeName, selectedNode);
 				}
 			}
@@ -192,7 +191,7 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 
     
 
-		#region CreateCreateChart
+		#region Chart
 
 		/// <summary>
 		/// When the node has no children, the chart falls back to its siblings, the nodes sharing
@@ -228,7 +227,7 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 			chart.Series.Clear();
 			chart.ChartAreas.Clear();
 
-			Color[] darkRain = {
+			Color[] paletteColors = {
 				Color.FromArgb(255, 94, 139, 194),
 				Color.FromArgb(255, 155, 187, 89),
 				Color.FromArgb(255, 255, 195, 75),
@@ -244,13 +243,13 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 			// With Palette set to None, the chart takes its slice colors from PaletteCustomColors,
 			// in order.
 			chart.Palette = ChartColorPalette.None;
-			chart.PaletteCustomColors = darkRain;
+			chart.PaletteCustomColors = paletteColors;
 
-			ChartArea ca = new ChartArea();
+			ChartArea chartArea = new ChartArea();
 			Series series = new Series();
-			ca.BorderWidth = 10;
-			ca.Name = "ChartArea1";
-			chart.ChartAreas.Add(ca);
+			chartArea.BorderWidth = 10;
+			chartArea.Name = "ChartArea1";
+			chart.ChartAreas.Add(chartArea);
 			chart.Name = "chart1";
 			series.ChartArea = "ChartArea1";
 			series.BorderColor = Color.FromArgb(255,211,211,211);
@@ -312,10 +311,10 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 	 	/// Returns null for a missing key. A null key makes TryGetValue throw
 	 	/// ArgumentNullException, which is caught and also returns null.
 	 	/// </summary>
-	 	private object GetAttributeValue( string attributeName ) {
+	 	private INodeInfo FindNodeInfo( string nodeName ) {
 		 INodeInfo nodeInfo;
 		 try {
-			 _nodesDict.TryGetValue( attributeName, out nodeInfo);
+			 _nodesDict.TryGetValue( nodeName, out nodeInfo);
 		 }
 		 catch ( Exception ) {
 			 return null;
@@ -323,7 +322,7 @@ namespace FendeVel.Unity.Jobs.Views.RuntimeChartPortlet {
 		 return nodeInfo;
 	 }
 
-	 #endregion NodeInfo
+	 #endregion EventHandlers
 
 		#region IRuntimeChartPortletPresenter Members
 
